@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using System.IO;         // Lecture des fichiers
+using System.Windows.Forms;
+
+namespace Quatevia.Lets.Metier
+{
+  public class Moteur
+  {
+    // Indicateur : le fichier des FINESS PMSI est-il disponible ?
+    static public bool boolPbFINESS { get; set; }
+
+    // Le code correspondant au FINESS PMSI courant
+    static public string PmsiCode { get; set; }
+
+    // Le n° FINESS PMSI courant
+    static public string NoFinessPMSI { get; set; }
+
+    static public string FicFINESS { get; set; }     // le nom du fichier des FINESS
+
+    static public Hashtable FinessPMSI { get; set; } // La table des associations "FINESS PMSI" vers "FINESS GEO"
+
+    // Détermine le code correspondant au FINESS PMSI
+    static public void CalculeFiness(string fin)
+          {
+            try
+            {
+              // On lit le fichier FINESS et on le charge dans une table de hashage 
+              if (File.Exists(FicFINESS))
+              {
+                    // The table is rebuilt from the file on every call.
+                    FinessPMSI = new System.Collections.Hashtable();
+
+                    string ligne, finessPmsi, finessGeo;
+
+                    // Encoding.Default reads the file in the machine's ANSI code page.
+                    using (StreamReader lecture = new StreamReader(FicFINESS, System.Text.Encoding.Default))
+                    {
+                      while ((ligne = lecture.ReadLine()) != null)
+                      {
+                        // Each line needs at least 19 characters: nine for the PMSI number, one
+                        // separator at index 9, then nine for the GEO number. A shorter line
+                        // throws and aborts the whole load.
+                        finessPmsi = ligne.Substring(0, 9);   // le FINESS PMSI
+                        finessGeo = ligne.Substring(10, 9);   // le FINESS GEO
+
+                        // When a PMSI number is repeated, the first GEO number in the file is
+                        // kept.
+                        if (!FinessPMSI.ContainsKey(finessPmsi))
+                          FinessPMSI.Add(finessPmsi, finessGeo); // On n'en met qu'un
+                      }
+                    }
+
+                    // This is set before the lookup, so it holds the new number even when the
+                    // lookup fails.
+                    NoFinessPMSI = fin;
+                    // A missing key gives null here, so ToString throws and the catch shows the
+                    // warning; PmsiCode then keeps its earlier value.
+                    PmsiCode = FinessPMSI[fin].ToString();
+              }
+            }
+
+            catch (Exception)
+            {
+                string message = Quatevia.Lets.Constantes.Chaines.LisRessourceString("error_msg_ficfiness_introuvable") + FicFINESS + Quatevia.Lets.Constantes.Chaines.LisRessourceString("error_msg_calcul_iep");
+                message += Quatevia.Lets.Constantes.Chaines.LisRessourceString("error_msg_calcul_iep_existance_ficfiness");
+                MessageBox.Show(message,
+                                Quatevia.Lets.Constantes.Chaines.LisRessourceString("info_msg_ficfiness_calcul_iep"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+          } // Fin de la méthode CalculeFiness
+  }
+}

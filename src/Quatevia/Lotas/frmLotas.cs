@@ -466,6 +466,7 @@ namespace Quatevia.Lotas
         // already exists.
         if (File.Exists(Moteur.FicFINESS))
           File.Delete(Moteur.FicFINESS);
+        Directory.CreateDirectory(repValorisation);
         File.Copy(ficSoumission, Moteur.FicFINESS);
         Moteur.CalculeFiness(this.txtFINESS.Text);
       }
@@ -498,10 +499,11 @@ namespace Quatevia.Lotas
             throw new Exception("Le répertoire de destination des résultats est manquant.");
           string annee = this.cboPeriode.Text.Substring(0, 4);
           string semestre;
-          if (this.cboPeriode.Text.Length == 9)
-            semestre = this.cboPeriode.Text.Substring(8, 1);
+          // "2019S1" gives semester 1; a bare year stands for the whole year, period 12.
+          if (this.cboPeriode.Text.Length == 6)
+            semestre = this.cboPeriode.Text.Substring(5, 1);
           else
-            semestre = this.cboPeriode.Text.Substring(8, 2);
+            semestre = "12";
           // The temporary folder sits under the valuation folder. It holds the SQLite base and is
           // kept apart from the imported and downloaded files.
           Traiter(this.txtFINESS.Text, annee, semestre, this.txtRepAnonymiser.Text, repValorisation, repValorisation + "\\MyTempDirectory", this.txtRepSortieDestination.Text);

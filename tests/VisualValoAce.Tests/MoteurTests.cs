@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Quatevia.Lets.Metier;
+using Xunit;
+
+namespace VisualValoAce.Tests
+{
+    public class MoteurTests : IDisposable
+    {
+        private readonly string fichier = Path.Combine(Path.GetTempPath(), "finess-" + Guid.NewGuid().ToString("N") + ".dat");
+
+        public void Dispose()
+        {
+            File.Delete(fichier);
+        }
+
+        [Fact]
+        public void CalculeFiness_maps_a_known_FINESS_warns_on_an_unknown_one_and_does_nothing_without_its_file()
+        {
+            Moteur.FicFINESS = fichier;
+            File.WriteAllLines(fichier, new[] { "123456789;987654321", "111111111 222222222", "111111111;333333333" });
+
+            Assert.Empty(Fenetre.Messages(() => Moteur.CalculeFiness("111111111")));
+            Assert.Equal("222222222", Moteur.PmsiCode);
+
+            Assert.Equal(new[] { "Calcul du code FINESS | Le FINESS saisi est introuvable dans le fichier des FINESS " + fichier
+                + " : le code correspondant au FINESS ne peut pas être calculé.\nVérifiez que ce fichier existe et qu'il contient le FINESS saisi." },
+                Fenetre.Messages(() => Moteur.CalculeFiness("999999999")));
+
+            File.Delete(fichier);
+            Assert.Empty(Fenetre.Messages(() => Moteur.CalculeFiness("123456789")));
+            Assert.Equal("222222222", Moteur.PmsiCode);
+        }
+    }
+}

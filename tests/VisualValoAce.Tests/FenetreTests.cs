@@ -6,6 +6,7 @@ using Quatevia.Lets.Metier;
 using Quatevia.Lotas;
 using VisualValoAce.Properties;
 using Xunit;
+using static VisualValoAce.Tests.Fenetre;
 
 namespace VisualValoAce.Tests
 {
@@ -31,21 +32,16 @@ namespace VisualValoAce.Tests
             Directory.Delete(dossier, true);
         }
 
-        private static T Champ<T>(frmLotas fenetre, string nom)
-        {
-            return Fenetre.Champ<T>(fenetre, nom);
-        }
-
         /// <summary>Fills the window and runs the big button; returns the message boxes shown.</summary>
         private string[] Valoriser(string finess, string periode)
         {
             File.Delete(trace);
-            frmLotas fenetre = Fenetre.Ouvrir();
+            frmLotas fenetre = Ouvrir();
             Champ<TextBox>(fenetre, "txtFINESS").Text = finess;
             ComboBox periodes = Champ<ComboBox>(fenetre, "cboPeriode");
             periodes.SelectedIndex = periodes.FindStringExact(periode);
             Champ<TextBox>(fenetre, "txtRepSortieDestination").Text = dossier;
-            string[] messages = Fenetre.Messages(() => Champ<Button>(fenetre, "btnValider").PerformClick()).ToArray();
+            string[] messages = Messages(() => Champ<Button>(fenetre, "btnValider").PerformClick()).ToArray();
             fenetre.Dispose();
             return messages;
         }
@@ -59,7 +55,7 @@ namespace VisualValoAce.Tests
             Settings.Default.RepSauvSortie = Path.Combine(dossier, "disparu");
             Settings.Default.UseDefautPeriode = "2019S2";
 
-            frmLotas fenetre = Fenetre.Ouvrir();
+            frmLotas fenetre = Ouvrir();
 
             Assert.Equal("VisualValoAce version " + typeof(frmLotas).Assembly.GetName().Version, fenetre.Text);
             Assert.Equal("123456789", Champ<TextBox>(fenetre, "txtFINESS").Text);
@@ -74,7 +70,7 @@ namespace VisualValoAce.Tests
         [Fact]
         public void The_folder_box_follows_the_default_folder_box_and_the_browse_buttons_fill_the_folders()
         {
-            frmLotas fenetre = Fenetre.Ouvrir();
+            frmLotas fenetre = Ouvrir();
             CheckBox parDefaut = Champ<CheckBox>(fenetre, "chkRepertoireParDefaut");
             TextBox repertoire = Champ<TextBox>(fenetre, "txtRepAnonymiser");
             Button parcourir = Champ<Button>(fenetre, "btnRepAnonymiserChoisirDataDir");
@@ -85,8 +81,8 @@ namespace VisualValoAce.Tests
             Assert.True(repertoire.Enabled && parcourir.Enabled);
 
             Champ<FolderBrowserDialog>(fenetre, "folderBrowserDialog").SelectedPath = dossier;
-            Fenetre.Messages(() => parcourir.PerformClick());
-            Fenetre.Messages(() => Champ<Button>(fenetre, "btnRepSortieChoisirDataDir").PerformClick());
+            Messages(() => parcourir.PerformClick());
+            Messages(() => Champ<Button>(fenetre, "btnRepSortieChoisirDataDir").PerformClick());
             Assert.Equal(dossier, repertoire.Text);
             Assert.Equal(dossier, Champ<TextBox>(fenetre, "txtRepSortieDestination").Text);
 
@@ -101,7 +97,7 @@ namespace VisualValoAce.Tests
             string[] fermetures = { "mnuQuitter", "btnAnnuler", "case de fermeture" };
             for (int i = 0; i < fermetures.Length; i++)
             {
-                frmLotas fenetre = Fenetre.Ouvrir();
+                frmLotas fenetre = Ouvrir();
                 Champ<TextBox>(fenetre, "txtFINESS").Text = "12345678" + i;
                 Champ<CheckBox>(fenetre, "chkRepertoireParDefaut").Checked = false;
                 Champ<TextBox>(fenetre, "txtRepAnonymiser").Text = dossier;
@@ -116,7 +112,7 @@ namespace VisualValoAce.Tests
                 Assert.True(fenetre.IsDisposed, fermetures[i]);
 
                 Settings.Default.Reload();
-                frmLotas suivante = Fenetre.Ouvrir();
+                frmLotas suivante = Ouvrir();
                 Assert.Equal("12345678" + i, Champ<TextBox>(suivante, "txtFINESS").Text);
                 Assert.False(Champ<CheckBox>(suivante, "chkRepertoireParDefaut").Checked);
                 Assert.Equal(dossier, Champ<TextBox>(suivante, "txtRepAnonymiser").Text);
@@ -134,8 +130,8 @@ namespace VisualValoAce.Tests
             File.Copy(manuel, aCote, true);
             try
             {
-                frmLotas fenetre = Fenetre.Ouvrir();
-                string[] messages = Fenetre.Messages(() => Champ<ToolStripMenuItem>(fenetre, "mnuApropos").PerformClick()).ToArray();
+                frmLotas fenetre = Ouvrir();
+                string[] messages = Messages(() => Champ<ToolStripMenuItem>(fenetre, "mnuApropos").PerformClick()).ToArray();
                 fenetre.Dispose();
 
                 // Mono runs a document instead of handing it to a viewer, so opening it fails and

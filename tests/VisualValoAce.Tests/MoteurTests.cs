@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Quatevia.Lets.Metier;
 using Xunit;
+using static VisualValoAce.Tests.Fenetre;
 
 namespace VisualValoAce.Tests
 {
@@ -20,15 +21,15 @@ namespace VisualValoAce.Tests
             Moteur.FicFINESS = fichier;
             File.WriteAllLines(fichier, new[] { "123456789;987654321", "111111111 222222222", "111111111;333333333" });
 
-            Assert.Empty(Fenetre.Messages(() => Moteur.CalculeFiness("111111111")));
+            Assert.Empty(Messages(() => Moteur.CalculeFiness("111111111")));
             Assert.Equal("222222222", Moteur.PmsiCode);
 
             Assert.Equal(new[] { "Calcul du code FINESS | Le FINESS saisi est introuvable dans le fichier des FINESS " + fichier
                 + " : le code correspondant au FINESS ne peut pas être calculé.\nVérifiez que ce fichier existe et qu'il contient le FINESS saisi." },
-                Fenetre.Messages(() => Moteur.CalculeFiness("999999999")));
+                Messages(() => Moteur.CalculeFiness("999999999")));
 
             File.Delete(fichier);
-            Assert.Empty(Fenetre.Messages(() => Moteur.CalculeFiness("123456789")));
+            Assert.Empty(Messages(() => Moteur.CalculeFiness("123456789")));
             Assert.Equal("222222222", Moteur.PmsiCode);
         }
     }

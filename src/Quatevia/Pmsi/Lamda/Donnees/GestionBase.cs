@@ -231,12 +231,16 @@ namespace Quatevia.Pmsi.Lamda.Donnees
             }
             finally
             {
-                // The reader is closed before the connection; the command itself is not disposed
-                // here.
+                // The reader is closed before the command and the connection.
                 if (_dr != null)
                 {
                     _dr.Close();
                     _dr.Dispose();
+                }
+
+                if (_cmd != null)
+                {
+                    _cmd.Dispose();
                 }
 
                 if (_conn != null)

@@ -16,21 +16,24 @@ namespace VisualValoAce.Tests
         }
 
         [Fact]
-        public void CalculeFiness_maps_a_known_FINESS_warns_on_an_unknown_one_and_does_nothing_without_its_file()
+        public void CalculeFiness_maps_a_known_FINESS_and_warns_on_an_unknown_one_or_a_missing_file()
         {
             Moteur.FicFINESS = fichier;
             File.WriteAllLines(fichier, new[] { "123456789;987654321", "111111111 222222222", "111111111;333333333" });
+            string[] avertissement = { "Calcul du code FINESS | Le FINESS saisi est introuvable dans le fichier des FINESS " + fichier
+                + " : le code correspondant au FINESS ne peut pas être calculé.\nVérifiez que ce fichier existe et qu'il contient le FINESS saisi." };
 
             Assert.Empty(Messages(() => Moteur.CalculeFiness("111111111")));
             Assert.Equal("222222222", Moteur.PmsiCode);
 
-            Assert.Equal(new[] { "Calcul du code FINESS | Le FINESS saisi est introuvable dans le fichier des FINESS " + fichier
-                + " : le code correspondant au FINESS ne peut pas être calculé.\nVérifiez que ce fichier existe et qu'il contient le FINESS saisi." },
-                Messages(() => Moteur.CalculeFiness("999999999")));
+            // the code of the earlier number is not kept for the new one
+            Assert.Equal(avertissement, Messages(() => Moteur.CalculeFiness("999999999")));
+            Assert.Null(Moteur.PmsiCode);
 
-            File.Delete(fichier);
             Assert.Empty(Messages(() => Moteur.CalculeFiness("123456789")));
-            Assert.Equal("222222222", Moteur.PmsiCode);
+            File.Delete(fichier);
+            Assert.Equal(avertissement, Messages(() => Moteur.CalculeFiness("123456789")));
+            Assert.Null(Moteur.PmsiCode);
         }
     }
 }

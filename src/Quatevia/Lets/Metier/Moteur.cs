@@ -25,6 +25,10 @@ namespace Quatevia.Lets.Metier
           {
             try
             {
+              // The new number is recorded and the earlier code cleared first, so a missing file or
+              // an unknown number leaves no earlier code in use.
+              NoFinessPMSI = fin;
+              PmsiCode = null;
               // On lit le fichier FINESS et on le charge dans une table de hashage 
               if (File.Exists(FicFINESS))
               {
@@ -51,13 +55,12 @@ namespace Quatevia.Lets.Metier
                       }
                     }
 
-                    // This is set before the lookup, so it holds the new number even when the
-                    // lookup fails.
-                    NoFinessPMSI = fin;
                     // A missing key gives null here, so ToString throws and the catch shows the
-                    // warning; PmsiCode then keeps its earlier value.
+                    // warning; PmsiCode then stays empty.
                     PmsiCode = FinessPMSI[fin].ToString();
               }
+              else
+                throw new FileNotFoundException(null, FicFINESS);
             }
 
             catch (Exception)

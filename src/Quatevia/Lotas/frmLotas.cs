@@ -783,13 +783,15 @@ namespace Quatevia.Lotas
       try
       {
         string nomFichier = string.Format("{0}_{1}_{2}_VV", finess, annee, semestre);
+        // The encrypted archive is named as in GenererResultat.
+        string nomArchive = string.Format("{0}.{1}S{2}", !Moteur.boolPbFINESS ? finess : Moteur.PmsiCode, annee, semestre);
         // File.Delete ignores missing files, but throws if the folder itself is gone, hence the
         // folder check.
         if (Directory.Exists(string.Format("{0}", repTravail)))
         {
           File.Delete(string.Format("{0}\\result.db.crypt", repTravail));
-          File.Delete(string.Format("{0}\\{1}.zip.crypt", repTravail, nomFichier));
-          File.Delete(string.Format("{0}\\{1}.cvs", repTravail, nomFichier));
+          File.Delete(string.Format("{0}\\{1}.zip.crypt", repTravail, nomArchive));
+          File.Delete(string.Format("{0}\\{1}.csv", repTravail, nomFichier));
         }
         // The database is cleaned even when the working folder no longer exists.
         GestionBase.CleanUpDB();

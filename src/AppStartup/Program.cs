@@ -2,7 +2,6 @@ namespace AppStartup
 {
     using System;
     using System.Windows.Forms;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Entry point; runs the main form on a single-threaded apartment thread, which Windows Forms
@@ -13,7 +12,6 @@ namespace AppStartup
         /// <summary>
         /// Point d'entrée principal de l'application.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         [STAThread]
         static void Main()
         {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using QUATEVIA.API.PP.Commun.Utils;
@@ -72,7 +71,6 @@ namespace Quatevia.Lotas
     private Archive archive;
     private Label lblPeriode;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
       if (disposing && this.components != null)
@@ -80,7 +78,6 @@ namespace Quatevia.Lotas
       base.Dispose(disposing);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void InitializeComponent()
     {
       this.components = new Container();
@@ -393,7 +390,6 @@ namespace Quatevia.Lotas
       this.PerformLayout();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public frmLotas()
     {
       // The archive is created before InitializeComponent, so it exists before any control event
@@ -402,7 +398,6 @@ namespace Quatevia.Lotas
       this.InitializeComponent();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void frmLotas_Load(object sender, EventArgs e)
     {
       this.Text = this.RenvoiTitreFenetre();
@@ -413,13 +408,11 @@ namespace Quatevia.Lotas
       this.ChargerParametres();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void mnuQuitter_Click(object sender, EventArgs e)
     {
       this.Close();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void mnuAide_Click(object sender, EventArgs e)
     {
       try
@@ -433,7 +426,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void btnRepAnonymiserChoisirDataDir_Click(object sender, EventArgs e)
     {
       if (this.folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
@@ -441,7 +433,6 @@ namespace Quatevia.Lotas
       this.txtRepAnonymiser.Text = this.folderBrowserDialog.SelectedPath;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void btnValider_Click(object sender, EventArgs e)
     {
       this.Cursor = Cursors.WaitCursor;
@@ -555,7 +546,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void ChargerParametres()
     {
       this.txtFINESS.Text = Settings.Default.FINESS;
@@ -571,7 +561,6 @@ namespace Quatevia.Lotas
       this.txtRepAnonymiser.Enabled = this.btnRepAnonymiserChoisirDataDir.Enabled;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void SauverParametres()
     {
       Settings.Default.FINESS = this.txtFINESS.Text;
@@ -582,7 +571,6 @@ namespace Quatevia.Lotas
       Settings.Default.Save();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private bool VerifierIdentification()
     {
       try
@@ -598,7 +586,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public string RenvoiTitreFenetre()
     {
       Assembly executingAssembly = this.GetType().Assembly;
@@ -607,13 +594,11 @@ namespace Quatevia.Lotas
       return productName + " version " + version;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void btnAnnuler_Click(object sender, EventArgs e)
     {
       this.Close();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void frmLotas_FormClosing(object sender, FormClosingEventArgs e)
     {
       // Settings are saved on every close, including closing through Annuler, so edits persist
@@ -621,20 +606,17 @@ namespace Quatevia.Lotas
       this.SauverParametres();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void chkRepertoireParDefaut_CheckedChanged(object sender, EventArgs e)
     {
       this.btnRepAnonymiserChoisirDataDir.Enabled = !this.chkRepertoireParDefaut.Checked;
       this.txtRepAnonymiser.Enabled = this.btnRepAnonymiserChoisirDataDir.Enabled;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void txtRepAnonymiser_MouseHover(object sender, EventArgs e)
     {
       this.toolTip.SetToolTip(this.txtRepAnonymiser, this.txtRepAnonymiser.Text);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void btnRepSortieChoisirDataDir_Click(object sender, EventArgs e)
     {
       if (this.folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
@@ -642,7 +624,6 @@ namespace Quatevia.Lotas
       this.txtRepSortieDestination.Text = this.folderBrowserDialog.SelectedPath;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void InitialiserBase(string repTemp)
     {
       try
@@ -659,7 +640,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void ImporterCorresp(string finess, string annee, string semestre, string repAnonymiser, string repTravail)
     {
       // For example, FINESS 123456789, year 2019 and semester 1 give "123456789_2019_1_VV".
@@ -683,7 +663,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void TelechargerFichier(string url, string repDestination)
     {
       Stream stream = null;
@@ -736,7 +715,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Telecharger(string url, string repDestination)
     {
       try
@@ -749,7 +727,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void GenererResultat(string finess, string annee, string semestre, string repTravail, string repSortie)
     {
       try
@@ -777,7 +754,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Nettoyer(string finess, string annee, string semestre, string repTravail)
     {
       try
@@ -802,7 +778,6 @@ namespace Quatevia.Lotas
       }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private static void Traiter(string finess, string annee, string semestre, string repAnonymiser, string repTravail, string repTemp, string repSortie)
     {
       try

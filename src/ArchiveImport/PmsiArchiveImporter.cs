@@ -62,28 +62,28 @@ namespace ArchiveImport
 
         /// <summary>
         /// Méthode de récupération du fichier validé dans le zip récupéré sur e-PMSI
-        /// On passe en paramètre le nom du fichier à rechercher (FINESS, Version, Année)
+        /// On passe en paramètre le nom du fichier à rechercher (FINESS, Année, Période)
         /// </summary>
-        /// <param name="nomFichier">Début du nom du fichier</param>
-        /// <param name="version">Version</param>
+        /// <param name="finess">FINESS, début du nom du fichier</param>
         /// <param name="annee">Année</param>
+        /// <param name="periode">Période</param>
         /// <returns>True or False</returns>
-        public bool ImportValidatedFile(string nomFichier, string version, string annee)
+        public bool ImportValidatedFile(string finess, string annee, string periode)
         {
             try
             {
-                ImporterSrv _import = new ImporterSrv();
-                _import.RepTrav = TempFolder;
+                ImporterSrv importer = new ImporterSrv();
+                importer.RepTrav = TempFolder;
                 // A null or empty result means nothing was retrieved; this returns false without
                 // throwing.
-                string mon = _import.RecupereFichierValiderEPmsi(nomFichier, version, annee, BackupFolder);
+                string cheminArchive = importer.RecupereFichierValiderEPmsi(finess, annee, periode, BackupFolder);
 
-                if (string.IsNullOrEmpty(mon))
+                if (string.IsNullOrEmpty(cheminArchive))
                 {
                     return false;
                 }
 
-                if (!Unzip(mon + ResourceStrings.GetString(1284)))
+                if (!Unzip(cheminArchive + ResourceStrings.GetString(1284)))
                 {
                     throw new Exception(ResourceStrings.GetString(1302));
                 }
@@ -118,15 +118,15 @@ namespace ArchiveImport
                     FileInfo monFichier = new FileInfo(fichier);
                     // The file name comparison ignores case; every other file in TempFolder is
                     // deleted, so duplicates do not survive.
-                    if (string.Compare(monFichier.Name, nomFichier + ResourceStrings.GetString(1470) + version + ResourceStrings.GetString(1476) + annee + ResourceStrings.GetString(1482), true) == 0)
+                    if (string.Compare(monFichier.Name, finess + ResourceStrings.GetString(1470) + annee + ResourceStrings.GetString(1476) + periode + ResourceStrings.GetString(1482), true) == 0)
                     {
-                        if (File.Exists(TempFolder + ResourceStrings.GetString(1510) + nomFichier + ResourceStrings.GetString(1522) + version + ResourceStrings.GetString(1528) + annee + ResourceStrings.GetString(1534)))
+                        if (File.Exists(TempFolder + ResourceStrings.GetString(1510) + finess + ResourceStrings.GetString(1522) + annee + ResourceStrings.GetString(1528) + periode + ResourceStrings.GetString(1534)))
                         {
-                            File.Delete(TempFolder + ResourceStrings.GetString(1562) + nomFichier + ResourceStrings.GetString(1574) + version + ResourceStrings.GetString(1580) + annee + ResourceStrings.GetString(1586));
+                            File.Delete(TempFolder + ResourceStrings.GetString(1562) + finess + ResourceStrings.GetString(1574) + annee + ResourceStrings.GetString(1580) + periode + ResourceStrings.GetString(1586));
                         }
                         // A previous copy is deleted first because File.Copy without overwrite
                         // throws if the destination exists.
-                        File.Copy(fichier, TempFolder + ResourceStrings.GetString(1614) + nomFichier + ResourceStrings.GetString(1626) + version + ResourceStrings.GetString(1632) + annee + ResourceStrings.GetString(1638));
+                        File.Copy(fichier, TempFolder + ResourceStrings.GetString(1614) + finess + ResourceStrings.GetString(1626) + annee + ResourceStrings.GetString(1632) + periode + ResourceStrings.GetString(1638));
                     }
                     else
                     {

@@ -1,4 +1,5 @@
 using System;
+using Quatevia.Common.ePmsiInfo;
 
 namespace VisuValoConsole
 {
@@ -12,49 +13,49 @@ namespace VisuValoConsole
         /// </summary>
         public string RecupereFichierValiderEPmsi(string finess, string annee, string periode, string dossiersauvegarde)
         {
-            Quatevia.Common.ePmsiInfo.Archive archComp = null;
-            string archCompForPeriode = null;
+            Archive archive = null;
+            string cheminArchive = null;
 
             try
             {
-                Quatevia.Common.ePmsiInfo.ParamInfoPMSI conf = new Quatevia.Common.ePmsiInfo.ParamInfoPMSI();
+                ParamInfoPMSI conf = new ParamInfoPMSI();
                 // Convert.ToInt32 throws on non-numeric year or period; those exceptions reach the
                 // caller unchanged.
                 conf.Annee = Convert.ToInt32(annee);
                 conf.Finess = finess;
                 conf.Periode = Convert.ToInt32(periode);
-                conf.ChampDuPMSI = Quatevia.Common.ePmsiInfo.EnumParamEpmsi.ChampPMSI.MCO;
-                conf.StatutEtablissement = Quatevia.Common.ePmsiInfo.EnumParamEpmsi.StatutEtab.PSPH;
-                conf.TypeFichier = Quatevia.Common.ePmsiInfo.EnumParamEpmsi.TypeFichier.RSS;
+                conf.ChampDuPMSI = EnumParamEpmsi.ChampPMSI.MCO;
+                conf.StatutEtablissement = EnumParamEpmsi.StatutEtab.PSPH;
+                conf.TypeFichier = EnumParamEpmsi.TypeFichier.RSS;
 
-                Quatevia.Common.ePmsiInfo.GetInfoPMSI lanceGetInfoPMSiUpdapteDll = new Quatevia.Common.ePmsiInfo.GetInfoPMSI(conf);
-                System.Collections.Hashtable reponseUpdateDll = lanceGetInfoPMSiUpdapteDll.InfosPMSI;
+                GetInfoPMSI infoPmsi = new GetInfoPMSI(conf);
+                System.Collections.Hashtable reponse = infoPmsi.InfosPMSI;
                 string version = string.Empty;
-                string signatureArch = lanceGetInfoPMSiUpdapteDll.SignatureArchive;
+                string signatureArch = infoPmsi.SignatureArchive;
 
                 // Without the version key from the reply there is nothing to match archives
                 // against, so the lookup stops.
-                if (reponseUpdateDll != null && reponseUpdateDll.Contains(Quatevia.Common.ePmsiInfo.GetInfoPMSI.enumValeurCle.ORM_NUM_VERSION.ToString()))
+                if (reponse != null && reponse.Contains(GetInfoPMSI.enumValeurCle.ORM_NUM_VERSION.ToString()))
                 {
-                    version = reponseUpdateDll[Quatevia.Common.ePmsiInfo.GetInfoPMSI.enumValeurCle.ORM_NUM_VERSION.ToString()].ToString();
+                    version = reponse[GetInfoPMSI.enumValeurCle.ORM_NUM_VERSION.ToString()].ToString();
                 }
                 else
                     return null;
 
-                archComp = new Quatevia.Common.ePmsiInfo.Archive();
-                archComp.DossierSauvegarde = dossiersauvegarde;
+                archive = new Archive();
+                archive.DossierSauvegarde = dossiersauvegarde;
                 // The archive search uses RepTrav as its temporary directory.
-                archComp.RepertoireTmp = RepTrav;
+                archive.RepertoireTmp = RepTrav;
 
                 try
                 {
-                    archCompForPeriode = archComp.SearchBackUpFile(finess, annee, periode, signatureArch, version);
+                    cheminArchive = archive.SearchBackUpFile(finess, annee, periode, signatureArch, version);
                 }
                 catch 
                 {
                     return null;
                 }
-                if (string.IsNullOrEmpty(archCompForPeriode))
+                if (string.IsNullOrEmpty(cheminArchive))
                 {
                     return null;
                 }
@@ -64,7 +65,7 @@ namespace VisuValoConsole
                 throw;
             }
 
-            return archCompForPeriode;
+            return cheminArchive;
         }
     }
 }

@@ -21,19 +21,19 @@ namespace Quatevia.Lets.Metier
     static public Hashtable FinessPMSI { get; set; } // La table des associations "FINESS PMSI" vers "FINESS GEO"
 
     // Détermine le code correspondant au FINESS PMSI
-    static public void CalculeFiness(string fin)
+    static public void CalculeFiness(string finess)
           {
             try
             {
               // The new number is recorded and the earlier code cleared first, so a missing file or
               // an unknown number leaves no earlier code in use.
-              NoFinessPMSI = fin;
+              NoFinessPMSI = finess;
               PmsiCode = null;
               // On lit le fichier FINESS et on le charge dans une table de hashage 
               if (File.Exists(FicFINESS))
               {
                     // The table is rebuilt from the file on every call.
-                    FinessPMSI = new System.Collections.Hashtable();
+                    FinessPMSI = new Hashtable();
 
                     string ligne, finessPmsi, finessGeo;
 
@@ -57,7 +57,7 @@ namespace Quatevia.Lets.Metier
 
                     // A missing key gives null here, so ToString throws and the catch shows the
                     // warning; PmsiCode then stays empty.
-                    PmsiCode = FinessPMSI[fin].ToString();
+                    PmsiCode = FinessPMSI[finess].ToString();
               }
               else
                 throw new FileNotFoundException(null, FicFINESS);

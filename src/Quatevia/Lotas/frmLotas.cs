@@ -39,7 +39,7 @@ namespace Quatevia.Lotas
     private Button btnValider;
     private GroupBox gpValider;
     private ToolStripMenuItem mnuFichier2;
-    private ToolStripMenuItem mnuToutCocher;
+    private ToolStripMenuItem mnuFermer2;
     private ToolStripMenuItem mnuOucontarMenu2;
     private ToolStripMenuItem mnuOuContar2;
     private ToolStripMenuItem mnuAide2;
@@ -98,7 +98,7 @@ namespace Quatevia.Lotas
       this.btnValider = new Button();
       this.gpValider = new GroupBox();
       this.mnuFichier2 = new ToolStripMenuItem();
-      this.mnuToutCocher = new ToolStripMenuItem();
+      this.mnuFermer2 = new ToolStripMenuItem();
       this.mnuOucontarMenu2 = new ToolStripMenuItem();
       this.mnuOuContar2 = new ToolStripMenuItem();
       this.mnuAide2 = new ToolStripMenuItem();
@@ -227,10 +227,10 @@ namespace Quatevia.Lotas
       this.mnuFichier2.Name = "mnuFichier";
       this.mnuFichier2.Size = new Size(50, 20);
       this.mnuFichier2.Text = "&Fichier";
-      this.mnuToutCocher.Name = "ToutCocher";
-      this.mnuToutCocher.Size = new Size(152, 22);
-      this.mnuToutCocher.Text = "&Fermer";
-      this.mnuToutCocher.Click += new EventHandler(this.mnuQuitter_Click);
+      this.mnuFermer2.Name = "ToutCocher";
+      this.mnuFermer2.Size = new Size(152, 22);
+      this.mnuFermer2.Text = "&Fermer";
+      this.mnuFermer2.Click += new EventHandler(this.mnuQuitter_Click);
       this.mnuOucontarMenu2.Name = "mnuOucontarMenu";
       this.mnuOucontarMenu2.Size = new Size(81, 20);
       this.mnuOucontarMenu2.Text = "&Où Contar";

@@ -763,7 +763,7 @@ namespace Quatevia.Lotas
         string nomArchive = string.Format("{0}.{1}S{2}", !Moteur.boolPbFINESS ? finess : Moteur.PmsiCode, annee, semestre);
         // File.Delete ignores missing files, but throws if the folder itself is gone, hence the
         // folder check.
-        if (Directory.Exists(string.Format("{0}", repTravail)))
+        if (Directory.Exists(repTravail))
         {
           File.Delete(string.Format("{0}\\result.db.crypt", repTravail));
           File.Delete(string.Format("{0}\\{1}.zip.crypt", repTravail, nomArchive));

@@ -56,7 +56,7 @@ namespace Quatevia.Lets.Metier
                     }
 
                     // A missing key gives null here, so ToString throws and the catch shows the
-                    // warning; PmsiCode then stays empty.
+                    // warning; PmsiCode then stays null.
                     PmsiCode = FinessPMSI[finess].ToString();
               }
               else
